@@ -1,23 +1,20 @@
-// The start: does the host's part that Unity would. It builds every scene's objects in place of the
-// scene files, loads 0_intro, then plays the game from commands read one a line from standard input.
+// The start, doing the host's part: builds each scene's objects in place of the scene files, loads
+// 0_intro, then plays from commands read one a line from standard input.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static class Play {
-    public const int groundLayer = 8, killLayer = 9, endLayer = 10;
-    public static readonly string[] scenes = { "0_intro", "1_uno", "2_dos", "3_tres", "4_cuatro", "5_cinco", "z_final" };
-    public static GameObject playerPrefab;
+    const int groundLayer = 8, killLayer = 9, endLayer = 10;
+    static readonly string[] scenes = { "0_intro", "1_uno", "2_dos", "3_tres", "4_cuatro", "5_cinco", "z_final" };
+    static GameObject playerPrefab;
 
     public static void Main() {
         Begin();
-        string line;
-        while ((line = Console.ReadLine()) != null) {
-            Command(line);
-        }
+        for (string line; (line = Console.ReadLine()) != null;) Command(line);
     }
 
-    // A new run of the player: an empty engine, the player prefab, then 0_intro and its first frames.
+    // A new run: an empty engine, the player prefab as the Inspector sets it, then 0_intro's first frames.
     public static void Begin() {
         Engine.Reset();
         GameLogic.thegame = null;
@@ -36,108 +33,78 @@ public static class Play {
 
     // The same layout for every scene; only levelnum differs.
     static void Build(Scene scene, LoadSceneMode mode) {
-        int n = Array.IndexOf(scenes, scene.name);
-        LevelLogic level = Make("level", 0, 0).AddComponent<LevelLogic>();
-        level.levelnum = n == scenes.Length - 1 ? 1000 : n;
+        LevelLogic level = Make("level").AddComponent<LevelLogic>();
+        level.levelnum = scene.name == "z_final" ? 1000 : Array.IndexOf(scenes, scene.name);
         level.playerPrefab = playerPrefab;
-        Make("game", 0, 0).AddComponent<GameLogic>();
-        GameObject audio = Make("audio", 0, 0);
+        Make("game").AddComponent<GameLogic>();
+        GameObject audio = Make("audio");
         GameAudio sounds = audio.AddComponent<GameAudio>();
-        sounds.jump = Make("jump", 0, 0, audio).AddComponent<AudioSource>();
-        sounds.die = Make("die", 0, 0, audio).AddComponent<AudioSource>();
-        sounds.pickup = Make("pickup", 0, 0, audio).AddComponent<AudioSource>();
-        sounds.end = Make("end", 0, 0, audio).AddComponent<AudioSource>();
-        sounds.music = Make("music", 0, 0, audio).AddComponent<AudioSource>();
-        GameObject camera = Make("camera", 0, 0);
-        camera.transform.position = new Vector3(0, 1, -10);
+        foreach (string sound in new[] { "jump", "die", "pickup", "end", "music" })
+            typeof(GameAudio).GetField(sound).SetValue(sounds, Make(sound, audio).AddComponent<AudioSource>());
+        GameObject camera = Make("camera");
         camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 1, -10);
         camera.AddComponent<CamFollow>();
-        Make("respawn", 0, 1);
-        Make("ground", 0, 0, null, groundLayer);
-        Make("spikes", 3, 0, null, killLayer);
-        Make("goal", 6, 0, null, endLayer).AddComponent<EndDetector>();
-        Make("mail", 1, 1, null, 0).AddComponent<DestroyOnTouch>();
-        GameObject secret = Make("secret", 4, 1, null, 0);
+        Make("respawn").transform.position = new Vector2(0, 1);
+        Make("ground", null, groundLayer);
+        Make("spikes", null, killLayer);
+        Make("goal", null, endLayer).AddComponent<EndDetector>();
+        Make("mail", null, 0).AddComponent<DestroyOnTouch>();
+        GameObject secret = Make("secret", null, 0);
         secret.AddComponent<Aparecer>();
-        Make("bonus", 4, 2, secret);
-        GameObject path = Make("path", 2, 0);
+        Make("bonus", secret);
+        GameObject path = Make("path");
+        path.transform.position = new Vector2(2, 0);
         path.AddComponent<LinearMovePath>().delta = new Vector2(4, 0);
-        Make("platform", 2, 0, path, 0).AddComponent<Wander>().goandback = true;
+        Make("platform", path, 0).AddComponent<Wander>().goandback = true;
     }
 
-    // A scene object under parent when one is given; a touchable one has a collider on its layer.
-    static GameObject Make(string name, float x, float y, GameObject parent = null, int layer = -1) {
+    // A scene object; a touchable one has a collider on its layer.
+    static GameObject Make(string name, GameObject parent = null, int layer = -1) {
         GameObject g = new GameObject(name);
-        g.transform.position = new Vector2(x, y);
         g.transform.parent = parent?.transform;
-        if (layer >= 0) {
-            g.layer = layer;
-            g.AddComponent<Collider2D>();
-        }
+        if (layer >= 0) { g.layer = layer; g.AddComponent<Collider2D>(); }
         return g;
     }
 
-    // Handles one command line, then runs its play frames at 50 a second and prints the state.
+    // Handles one command, then plays its frames at 50 a second and prints the state.
     public static void Command(string line) {
-        string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        string name = words.Length > 1 ? words[1].Trim() : "";
+        string[] words = (line.Trim() + " ").Split(' ', 2);
+        string name = words[1].Trim();
         float seconds = 0.1f;
-        switch (words.Length > 0 ? words[0] : "") {
+        switch (words[0]) {
             case "right": Input.SetAxis("Horizontal", 1); break;
             case "left": Input.SetAxis("Horizontal", -1); break;
             case "stop": Input.SetAxis("Horizontal", 0); break;
             case "jump": Input.PressButton("Jump"); break;
             case "edit": Engine.EditorFrame(); break;
-            case "touch":
-            case "leave":
-                if (!Contact(name, words[0] == "touch" ? "OnTriggerEnter2D" : "OnTriggerExit2D")) return;
-                break;
-            case "wait":
-                if (!float.TryParse(name, out seconds) || seconds < 0) {
-                    Console.WriteLine("wait needs a number of seconds");
+            case "touch": case "leave":
+                GameObject player = LevelLogic.Instance()?.player, other = GameObject.Find(name);
+                if (player == null || other?.GetComponent<Collider2D>() == null) {
+                    Console.WriteLine($"no player, or nothing to touch named '{name}'");
                     return;
                 }
+                string message = words[0] == "touch" ? "OnTriggerEnter2D" : "OnTriggerExit2D";
+                player.SendMessage(message, other.GetComponent<Collider2D>());
+                other.SendMessage(message, player.GetComponent<Collider2D>());
                 break;
+            case "wait":
+                if (float.TryParse(name, out seconds) && seconds >= 0) break;
+                Console.WriteLine("wait takes seconds");
+                return;
             case "where":
                 GameObject g = GameObject.Find(name);
-                Console.WriteLine(g != null ? name + " is at " + g.transform.position : "no active object named '" + name + "'");
+                Console.WriteLine(g != null ? $"{name} is at {g.transform.position}" : $"no active object named '{name}'");
                 return;
             default:
-                Console.WriteLine("unknown command '" + line.Trim() + "': right, left, stop, jump, touch NAME, leave NAME, wait SECONDS, edit, where NAME");
+                Console.WriteLine($"unknown command '{line.Trim()}'");
                 return;
         }
         for (int i = (int)Math.Round(seconds * 50); i > 0; i--) Engine.Frame(0.02f);
-        Console.WriteLine(State());
-    }
-
-    // Unity sends each of the two colliders the other's.
-    static bool Contact(string name, string message) {
-        GameObject player = Player(), other = GameObject.Find(name);
-        if (player == null || other == null || other.GetComponent<Collider2D>() == null) {
-            Console.WriteLine(player == null ? "there is no player now" : "no active object named '" + name + "' with a collider");
-            return false;
-        }
-        player.SendMessage(message, other.GetComponent<Collider2D>());
-        other.SendMessage(message, player.GetComponent<Collider2D>());
-        return true;
-    }
-
-    public static GameObject Player() {
-        LevelLogic level = LevelLogic.Instance();
-        return level != null && level.player != null && GameObject.Find(level.player.name) == level.player ? level.player : null;
-    }
-
-    static string State() {
-        GameObject player = Player(), camera = GameObject.FindWithTag("MainCamera");
-        string s = $"t={Time.time:0.00} scene={SceneManager.GetActiveScene().name} player=";
-        if (player != null) {
-            Controller c = player.GetComponent<Controller>();
-            Vector3 p = player.transform.position;
-            Vector2 v = player.GetComponent<Rigidbody2D>().velocity;
-            s += $"({p.x:0.00}, {p.y:0.00}) speed=({v.x:0.00}, {v.y:0.00}) facing={player.transform.localScale.x} onground={c.onground} jumps_remaining={c.jumps_remaining} dead={c.dead}";
-        } else {
-            s += "none";
-        }
-        return s + (camera != null ? $" camera_x={camera.transform.position.x:0.00}" : "");
+        Controller c = LevelLogic.Instance()?.player?.GetComponent<Controller>();
+        Console.WriteLine($"t={Time.time:0.00} scene={SceneManager.GetActiveScene().name} player=" + (c == null ? "none" :
+            $"{c.transform.position} speed={c.GetComponent<Rigidbody2D>().velocity} facing={c.transform.localScale.x}"
+            + $" onground={c.onground} jumps_remaining={c.jumps_remaining} dead={c.dead}")
+            + $" camera_x={GameObject.FindWithTag("MainCamera")?.transform.position.x:0.##}");
     }
 }

@@ -1,61 +1,52 @@
-// A plain stand-in for the Unity engine, which cannot run here: frames, time, input, the log, gizmos and
-// scene loading. Engine is the stand-in's own class: the host calls it in place of Unity's player loop.
+// A plain stand-in for the Unity engine, which cannot run here: frames, time, input, log, gizmos, scene
+// loads. Engine is the stand-in's own: the host calls it in place of Unity's player loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
     public static class Engine {
-        internal static readonly List<(MonoBehaviour script, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static readonly List<(MonoBehaviour script, string method, float due)> invokes = new();
 
-        // A play frame: Start and Update, the Invokes that fall due, bodies moved by their velocity, time on.
+        // A play frame: Start and Update, the Invokes that fall due, bodies moved by velocity, time on.
         public static void Frame(float seconds) {
-            Input.Next();
+            Input.down = Input.pressed;
+            Input.pressed = new();
             Run(true);
-            foreach (var i in invokes.Where(i => i.due <= Time.time).ToList()) {
+            foreach (var i in invokes.Where(i => i.due <= Time.time).ToList())
                 if (invokes.Remove(i)) i.script.Send(i.method);
-            }
-            foreach (Rigidbody2D b in GameObject.scene.Where(g => g.active).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList()) {
+            foreach (Rigidbody2D b in Live().SelectMany(g => g.components.OfType<Rigidbody2D>())) {
                 Vector3 p = b.transform.position;
                 b.transform.position = new Vector3(p.x + b.velocity.x * seconds, p.y + b.velocity.y * seconds, p.z);
             }
             Time.time += seconds;
         }
 
-        // An editor frame: only [ExecuteInEditMode] scripts run, every script draws its gizmos, time stands still.
+        // An editor frame: only [ExecuteInEditMode] scripts run, every script draws gizmos, time stands still.
         public static void EditorFrame() {
             Application.isPlaying = false;
             Run(false);
-            foreach (MonoBehaviour s in Scripts()) {
-                Gizmos.owner = s.gameObject.name;
-                s.Send("OnDrawGizmos");
-            }
+            foreach (GameObject g in Live()) { Gizmos.owner = g.name; g.SendMessage("OnDrawGizmos"); }
             Application.isPlaying = true;
         }
 
-        // Empties the scene, time, input and pending Invokes, as a new run of the player would.
+        // Empties the scene, time, input and Invokes, as a new run of the player does.
         public static void Reset() {
             foreach (GameObject g in GameObject.scene.ToList()) g.Leave();
-            invokes.Clear();
-            Input.Reset();
+            Input.axes.Clear();
+            Input.pressed.Clear();
             Time.time = 0;
         }
 
-        static void Run(bool play) {
-            List<MonoBehaviour> scripts = Scripts().Where(s => play || s.GetType().IsDefined(typeof(ExecuteInEditMode), true)).ToList();
-            foreach (MonoBehaviour s in scripts) {
-                if (!s.started && s.live) {
-                    s.started = true;
-                    s.Send("Start");
-                }
-            }
-            foreach (MonoBehaviour s in scripts) {
-                if (s.live) s.Send("Update");
-            }
-        }
+        static List<GameObject> Live() => GameObject.scene.Where(g => g.active).ToList();
 
-        static List<MonoBehaviour> Scripts() {
-            return GameObject.scene.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static void Run(bool play) {
+            var scripts = Live().SelectMany(g => g.components.OfType<MonoBehaviour>())
+                .Where(s => play || s.GetType().IsDefined(typeof(ExecuteInEditMode), true)).ToList();
+            foreach (MonoBehaviour s in scripts)
+                if (!s.started && s.gameObject.inScene) { s.started = true; s.Send("Start"); }
+            foreach (MonoBehaviour s in scripts)
+                if (s.gameObject.inScene) s.Send("Update");
         }
     }
 
@@ -69,51 +60,23 @@ namespace UnityEngine {
 
     // An axis holds the value last set; a button press is seen in the first play frame after it only.
     public static class Input {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        static HashSet<string> pressed = new HashSet<string>(), down = new HashSet<string>();
-
-        public static float GetAxis(string axisName) {
-            return axes.GetValueOrDefault(axisName);
-        }
-
-        public static bool GetButtonDown(string buttonName) {
-            return down.Contains(buttonName);
-        }
-
-        public static void SetAxis(string axisName, float value) {
-            axes[axisName] = value;
-        }
-
-        public static void PressButton(string buttonName) {
-            pressed.Add(buttonName);
-        }
-
-        internal static void Next() {
-            down = pressed;
-            pressed = new HashSet<string>();
-        }
-
-        internal static void Reset() {
-            axes.Clear();
-            pressed.Clear();
-            down.Clear();
-        }
+        internal static readonly Dictionary<string, float> axes = new();
+        internal static HashSet<string> pressed = new(), down = pressed;
+        public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
+        public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+        public static void PressButton(string buttonName) => pressed.Add(buttonName);
     }
 
     public static class Debug {
-        public static void Log(object message) {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     // Drawing prints one line in its place.
     public static class Gizmos {
         internal static string owner;
         public static Color color;
-
-        public static void DrawLine(Vector3 from, Vector3 to) {
-            Console.WriteLine(owner + ": gizmo line " + color + " from " + from + " to " + to);
-        }
+        public static void DrawLine(Vector3 from, Vector3 to) => Console.WriteLine($"{owner}: gizmo line {color} from {from} to {to}");
     }
 }
 
@@ -127,21 +90,13 @@ namespace UnityEngine.SceneManagement {
     // The host builds each scene's objects in a sceneLoaded handler, in place of the scene file.
     public static class SceneManager {
         static Scene active;
-
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene() {
-            return active;
-        }
-
-        public static void LoadScene(string sceneName) {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
+        public static Scene GetActiveScene() => active;
+        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) {
-            foreach (GameObject g in GameObject.scene.Where(g => !g.kept).ToList()) {
+            foreach (GameObject g in GameObject.scene.Where(g => !g.kept).ToList())
                 if (g.inScene) g.Leave();
-            }
             active = new Scene { name = sceneName };
             sceneLoaded?.Invoke(active, mode);
         }

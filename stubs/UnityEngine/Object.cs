@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, which cannot run here: the objects and components that the
-// scripts in src/ use, and what the engine does for them. No assets, rendering, physics solving or sound.
+// A plain stand-in for the Unity engine, which cannot run here: the objects and components that src/
+// uses, and what the engine does for them. No assets, rendering, physics solving or sound.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,64 +10,51 @@ namespace UnityEngine {
     public class Object {
         public string name;
 
-        // Copies a GameObject with its children and components, puts it into the scene and sends Awake.
+        // Copies a GameObject with its components and their fields into the scene, and sends Awake.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-            GameObject copy = ((GameObject)(Object)original).Copy(null);
-            copy.transform.position = position;
-            copy.Enter();
-            return (T)(Object)copy;
+            GameObject o = original as GameObject, g = new GameObject(o.name + "(Clone)", true) { layer = o.layer, tag = o.tag };
+            g.components.Clear();
+            foreach (Component c in o.components) {
+                Component k = (Component)c.MemberwiseClone();
+                k.gameObject = g;
+                g.components.Add(k);
+            }
+            g.transform.position = position;
+            g.Enter();
+            return g as T;
         }
 
         public static void Destroy(Object obj) {
-            if (obj is GameObject g && g.inScene) {
-                g.transform.parent = null;
-                g.Leave();
-            }
+            if (obj is GameObject g && g.inScene) g.Leave();
         }
 
-        public static void DontDestroyOnLoad(Object obj) {
-            ((GameObject)obj).kept = true;
-        }
+        public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).kept = true;
     }
 
     public class GameObject : Object {
-        internal static readonly List<GameObject> scene = new List<GameObject>();
-        internal readonly List<Component> components = new List<Component>();
+        internal static readonly List<GameObject> scene = new();
+        internal readonly List<Component> components = new();
         internal bool inScene, kept;
         public int layer;
-        public string tag = "Untagged";
+        public string tag;
         public bool active = true;
 
         // A prefab is kept out of the scene: not found, sent no messages, not removed by scene loads.
-        public GameObject(string name = "New Game Object", bool prefab = false) {
+        public GameObject(string name, bool prefab = false) {
             this.name = name;
             AddComponent<Transform>();
             if (!prefab) Enter();
         }
 
-        public Transform transform { get { return (Transform)components[0]; } }
-
-        public static GameObject Find(string name) {
-            return scene.FirstOrDefault(g => g.active && g.name == name);
-        }
-
-        public static GameObject FindWithTag(string tag) {
-            return scene.FirstOrDefault(g => g.active && g.tag == tag);
-        }
-
-        public T GetComponent<T>() {
-            return components.OfType<T>().FirstOrDefault();
-        }
-
-        // Adds first each [RequireComponent] type that the object lacks.
-        public T AddComponent<T>() where T : Component {
-            return (T)AddComponent(typeof(T));
-        }
+        public Transform transform => (Transform)components[0];
+        public static GameObject Find(string name) => scene.FirstOrDefault(g => g.active && g.name == name);
+        public static GameObject FindWithTag(string tag) => scene.FirstOrDefault(g => g.active && g.tag == tag);
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         Component AddComponent(Type type) {
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
-            }
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
@@ -75,30 +62,14 @@ namespace UnityEngine {
             return c;
         }
 
-        // Calls the named method, private ones too, on every script of the object.
-        public void SendMessage(string methodName, object value) {
+        public void SendMessage(string methodName, object value = null) {
             foreach (MonoBehaviour s in components.OfType<MonoBehaviour>().ToList()) s.Send(methodName, value);
-        }
-
-        internal GameObject Copy(Transform parent) {
-            GameObject g = new GameObject(parent == null ? name + "(Clone)" : name, true) { layer = layer, tag = tag, active = active };
-            g.components.Clear();
-            foreach (Component c in components) {
-                Component k = (Component)c.MemberwiseCopy();
-                k.gameObject = g;
-                g.components.Add(k);
-            }
-            g.transform.children = new List<Transform>();
-            g.transform.parentTransform = null;
-            g.transform.parent = parent;
-            foreach (Transform child in transform) child.gameObject.Copy(g.transform);
-            return g;
         }
 
         internal void Enter() {
             inScene = true;
             scene.Add(this);
-            foreach (MonoBehaviour s in components.OfType<MonoBehaviour>().ToList()) s.Send("Awake");
+            SendMessage("Awake");
             foreach (Transform child in transform) child.gameObject.Enter();
         }
 
@@ -112,46 +83,29 @@ namespace UnityEngine {
 
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
-
-        public T GetComponent<T>() {
-            return gameObject.GetComponent<T>();
-        }
-
-        internal object MemberwiseCopy() {
-            return MemberwiseClone();
-        }
+        public Transform transform => gameObject.transform;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     public class Transform : Component, IEnumerable {
-        internal Transform parentTransform;
-        internal List<Transform> children = new List<Transform>();
-        public Vector3 position;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        Transform parentTransform;
+        readonly List<Transform> children = new();
+        public Vector3 position, localScale = new Vector3(1, 1, 1);
 
         public Transform parent {
-            get { return parentTransform; }
-            set {
-                parentTransform?.children.Remove(this);
-                parentTransform = value;
-                value?.children.Add(this);
-            }
+            get => parentTransform;
+            set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
         }
 
-        public IEnumerator GetEnumerator() {
-            return children.ToList().GetEnumerator();
-        }
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class MonoBehaviour : Component {
         internal bool started;
 
-        internal bool live { get { return gameObject.inScene && gameObject.active; } }
+        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 
-        public void Invoke(string methodName, float time) {
-            Engine.invokes.Add((this, methodName, Time.time + time));
-        }
-
+        // Calls a message by name, private methods too.
         internal void Send(string methodName, object value = null) {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
@@ -167,28 +121,18 @@ namespace UnityEngine {
 
     // Animation and sound print one line each in their place.
     public class Animator : Component {
-        public void SetTrigger(string name) {
-            Console.WriteLine(gameObject.name + ": animator trigger " + name);
-        }
-
-        public void SetBool(string name, bool value) {
-            Console.WriteLine(gameObject.name + ": animator " + name + " = " + value);
-        }
+        public void SetTrigger(string name) => Console.WriteLine($"{gameObject.name}: animator trigger {name}");
+        public void SetBool(string name, bool value) => Console.WriteLine($"{gameObject.name}: animator {name} = {value}");
     }
 
     public class AudioSource : Component {
-        public void Play() {
-            Console.WriteLine(gameObject.name + ": sound plays");
-        }
+        public void Play() => Console.WriteLine($"{gameObject.name}: sound plays");
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute {
         internal Type type;
-
-        public RequireComponent(Type type) {
-            this.type = type;
-        }
+        public RequireComponent(Type type) => this.type = type;
     }
 
     public class ExecuteInEditMode : Attribute { }
