@@ -1,5 +1,4 @@
-// The start, doing the host's part: builds each scene's objects in place of the scene files, loads
-// 0_intro, then plays from commands read one a line from standard input.
+// The start, doing the host's part: builds the scenes, loads 0_intro, plays from commands on stdin.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,10 +1,10 @@
-// A plain stand-in for the Unity engine, which cannot run here: frames, time, input, log, gizmos, scene
-// loads. Engine is the stand-in's own: the host calls it in place of Unity's player loop.
+// A plain stand-in for the Unity engine, which cannot run here: frames, input, log, gizmos, scene loads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
+    // The stand-in's own class: the host calls it in place of Unity's player loop.
     public static class Engine {
         internal static readonly List<(MonoBehaviour script, string method, float due)> invokes = new();
 

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, which cannot run here: the objects and components that src/
-// uses, and what the engine does for them. No assets, rendering, physics solving or sound.
+// A plain stand-in for the Unity engine, which cannot run here: objects, components, messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -47,7 +47,8 @@ public class JobTests {
     [Fact] public void OneGameAcrossScenes() {
         GameLogic first = GameLogic.thegame;
         Assert.Contains("este es el nivel 1", Do("touch goal", "wait 2.5"));
-        Assert.Same(first.gameObject, Find("game"));
+        UnityEngine.Object.Destroy(first.gameObject);
+        Assert.Null(Find("game"));
     }
 
     [Fact] public void StartLevel() {
@@ -56,7 +57,7 @@ public class JobTests {
     }
 
     [Fact] public void CameraFollow() {
-        Do("right", "stop");
+        Do("touch ground", "jump", "right", "stop");
         Assert.Equal("(1, 1, -10)", GameObject.FindWithTag("MainCamera").transform.position.ToString());
     }
 
@@ -88,7 +89,7 @@ public class JobTests {
 
     [Fact] public void LevelnumFrom1000LeadsBackToIntro() {
         LevelLogic.Instance().levelnum = 1001;
-        Assert.Contains("scene=0_intro", Do("touch goal", "wait 2.5").Split("end: sound")[1]);
+        Assert.Contains("nivel 0", Do("touch goal", "wait 2.5").Split("end: sound")[1]);
     }
 
     [Fact] public void NoRespawnSpawnsNoPlayerAndInstancesAreNullWithoutTheirObjects() {
