@@ -26,10 +26,10 @@ public class Wander : MonoBehaviour {
 			path=this.transform.parent.GetComponent<LinearMovePath>();
 
 			// tlast0 is when the current cycle began, so the start matches alfapos. Example:
-			// alfapos 0.5 and speed 0.25 give tlast0 -2, period 8 and tnext 6.
-			tlast0=-alfapos/dalfapersec;
+			// alfapos 0.5 and speed 0.25 at time 0 give tlast0 -2, period 8 and tnext 6.
+			tlast0=Time.time-alfapos/dalfapersec;
 			period = 2*Mathf.Abs(1/dalfapersec);
-            if (tlast0>0) {
+            if (tlast0>Time.time) {
                 tlast0-=period;
             }
 		    tnext=tlast0+period;

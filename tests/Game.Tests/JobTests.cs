@@ -72,6 +72,11 @@ public class JobTests {
 
     [Fact] public void MovingPlatformGoesThereAndBack() => Assert.InRange(PlatformX("wait 5"), 4.9f, 4.95f);
 
+    [Fact] public void MovingPlatformStartsAtAlfaposInALaterScene() {
+        Do("touch goal", "wait 2.5");
+        Assert.InRange(PlatformX("wait 0"), 2, 3);
+    }
+
     [Fact] public void EditorView() {
         Find("platform").GetComponent<Wander>().alfapos = 0.5f;
         Engine.EditorFrame();
