@@ -86,7 +86,7 @@ public class Controller : MonoBehaviour {
         body.velocity = new Vector2(0, 0);
         body.gravityScale = 0;
 
-        level.PLayerDied();
+        level.PlayerDied();
         anim.SetTrigger("die");
         anim.SetBool("jump", false);
 
@@ -95,7 +95,7 @@ public class Controller : MonoBehaviour {
     void Win()
     {
         body.velocity = new Vector2(0, 0);
-        level.PLayerWin();
+        level.PlayerWin();
     }
 
     public void OnTriggerEnter2D(Collider2D col)

@@ -8,7 +8,7 @@ public class DestroyOnTouch : MonoBehaviour {
     public void OnTriggerEnter2D(Collider2D col)
     {
         Debug.Log("pick");
-        LevelLogic.Instance().PLayerPickMail();
+        LevelLogic.Instance().PlayerPickMail();
         Destroy(this.gameObject);
     }
 }

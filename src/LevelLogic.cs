@@ -47,19 +47,19 @@ public class LevelLogic : MonoBehaviour {
 
     }
 
-	public void PLayerPickMail() {
+	public void PlayerPickMail() {
 		audio.PlayPickup();
 	    // Every pickup calls StartMusic again, which restarts the track.
 	    audio.StartMusic();
 	}
-	public void PLayerDied() {
+	public void PlayerDied() {
 		audio.PlayDie();
 		// Invoke takes method names as strings, so renaming these methods breaks the delayed calls
 		// silently.
 		Invoke("RestartLevel",2f);
 	}
 
-	public void PLayerWin() {
+	public void PlayerWin() {
         audio.PlayerEnd();
 		Invoke("LoadNextLevel",2f);
 	}
