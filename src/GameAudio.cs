@@ -30,7 +30,7 @@ public class GameAudio : MonoBehaviour {
 	public void PlayDie() {
 		die.Play();
 	}
-    public void PlayerEnd()
+    public void PlayEnd()
     {
         end.Play();
     }

@@ -60,7 +60,7 @@ public class LevelLogic : MonoBehaviour {
 	}
 
 	public void PlayerWin() {
-        audio.PlayerEnd();
+        audio.PlayEnd();
 		Invoke("LoadNextLevel",2f);
 	}
 
