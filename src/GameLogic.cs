@@ -19,18 +19,17 @@ public class GameLogic : MonoBehaviour {
     {
         Debug.Log("awaken");
 
-        GameLogic game= this.gameObject.GetComponent<GameLogic>();
         // The first instance survives scene loads. A copy arriving with a later scene makes the
         // kept one refresh its level, then destroys itself.
         if (thegame == null)
         {
             DontDestroyOnLoad(this.gameObject);
-            thegame = game;
+            thegame = this;
 
             StartLevel();
 
         }
-        else if (thegame != game)
+        else if (thegame != this)
         {
             thegame.StartLevel();
             Destroy(this.gameObject);
@@ -55,7 +54,7 @@ public class GameLogic : MonoBehaviour {
         // levelnum indexes the scene to load: 0 loads "1_uno", 5 loads "z_final". It must be 0 to
         // 5, or 1000 and up to return to the intro.
         if (levelnum < 1000) {
-            scenename = nextscenename[level.levelnum]; 
+            scenename = nextscenename[levelnum]; 
         } else {
             scenename = endnextscene;
         }
